@@ -1,7 +1,6 @@
 using UnityEngine;
 using BepInEx;
 
-using UnityEngine.SceneManagement;
 
 namespace MEGABONK_SIMPLE_MOD
 {

@@ -1,4 +1,3 @@
-using Assets.Scripts.Input_System;
 using HarmonyLib;
 using System.Reflection;
 using UnityEngine;

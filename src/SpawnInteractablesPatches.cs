@@ -1,7 +1,6 @@
 using BepInEx.Logging;
 using HarmonyLib;
 using Il2CppInterop.Runtime.Injection;
-using Assets.Scripts.Combat.Projectiles.Grenade_Launcher;
 using UnityEngine;
 
 namespace MEGABONK_SIMPLE_MOD

@@ -37,14 +37,9 @@ namespace MEGABONK_SIMPLE_MOD
             {
                 overlaySpawned = true;
 
-                // The injected type has to be registered with IL2CPP before AddComponent can
-                // create it.
-                ClassInjector.RegisterTypeInIl2Cpp<ChestOverlay>();
-                GameObject go = new GameObject("ChestOverlay");
-                // This object survives scene loads and is separate from
-                // OverlayManager.overlayObject, which SafeCleanup hides.
-                GameObject.DontDestroyOnLoad(go);
-                go.AddComponent<ChestOverlay>();
+                // Creates OverlayManager.overlayObject once, or reactivates it after SafeCleanup
+                // hid it.
+                OverlayManager.CreateOverlay();
 
                 Plugin.log.LogInfo("[SpawnLogger] Chest overlay GUI spawned.");
             }

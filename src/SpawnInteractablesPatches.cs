@@ -1,6 +1,5 @@
 using BepInEx.Logging;
 using HarmonyLib;
-using Il2CppInterop.Runtime.Injection;
 using UnityEngine;
 
 namespace MEGABONK_SIMPLE_MOD

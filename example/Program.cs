@@ -39,6 +39,7 @@ namespace MEGABONK_SIMPLE_MOD.Example
                         spawner.numShrines = n;
                         spawner.SpawnShrines();
                         moai = new InteractableShrineMoai();
+                        moai.Start();
                         break;
                     case "rails" when number: spawner.numRails = n; spawner.SpawnShit(); break;
                     case "open": TrackStats.OnChestOpened(); break;

@@ -37,8 +37,8 @@ namespace MEGABONK_SIMPLE_MOD
         static MethodBase TargetMethod()
         {
             // Resolved by name when patching. AccessTools.Method returns null if the method is
-            // absent.
-            return AccessTools.Method(typeof(SpawnInteractables), "SpawnShrines");
+            // absent. Start runs once per Moai shrine, however many one spawn call places.
+            return AccessTools.Method(typeof(InteractableShrineMoai), "Start");
         }
 
         static void Postfix()
@@ -46,7 +46,6 @@ namespace MEGABONK_SIMPLE_MOD
             if (Plugin.disableTracker && !ChargeShrineTracker.IsRoundActive)
                 return;
 
-            // Adds one per SpawnShrines call, not one per shrine placed.
             MoaiTracker.total++;
             Plugin.log.LogInfo($"[Moai] Spawned a Moai Shrine! (Total: {MoaiTracker.total})");
         }

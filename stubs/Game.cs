@@ -60,6 +60,11 @@ public class InteractableShrineMoai
     private bool used;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
+    public void Start()
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
     public bool Interact()
     {
         if (used) return false;

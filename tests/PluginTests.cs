@@ -35,7 +35,9 @@ namespace MEGABONK_SIMPLE_MOD.Tests
             new InteractableShadyGuy().Start();
             new ChargeShrine().Start();
             spawner.SpawnShrines();
-            new InteractableShrineMoai().Interact();
+            var moai = new InteractableShrineMoai();
+            moai.Start();
+            moai.Interact();
         }
 
         private static (int chests, int shadyGuys, int shrines, int moai) Totals() =>
@@ -117,12 +119,14 @@ namespace MEGABONK_SIMPLE_MOD.Tests
         }
 
         [Fact]
-        public void MoaiCountsEachShrineSpawnAndSuccessfulInteracts()
+        public void MoaiCountsEachMoaiShrineStartedAndSuccessfulInteracts()
         {
+            // One spawn call places several shrines, two of them Moai.
             spawner.numShrines = 4;
             spawner.SpawnShrines();
-            spawner.SpawnShrines();
             var moai = new InteractableShrineMoai();
+            moai.Start();
+            new InteractableShrineMoai().Start();
             moai.Interact();
             moai.Interact();
 

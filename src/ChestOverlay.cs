@@ -89,25 +89,24 @@ namespace MEGABONK_SIMPLE_MOD
 
         private void DrawShadowedLabel(Rect position, string text)
         {
-            // This is the same object as textStyle. The colour is changed for the shadow and
-            // restored before the second label, so the next call starts white again.
-            GUIStyle shadowStyle = textStyle;
+            // The colour of textStyle is changed for the shadow and restored before the second
+            // label, so the next call starts white again.
 
             // Guards against being called before SetupStyles has run.
-            if (shadowStyle == null) return;
+            if (textStyle == null) return;
 
 
             // Save original text color
-            Color originalColor = shadowStyle.normal.textColor;
+            Color originalColor = textStyle.normal.textColor;
 
             // Draw shadow
-            shadowStyle.normal.textColor = Color.black;
+            textStyle.normal.textColor = Color.black;
             // Black copy offset 2 px right and down, drawn first so the main text covers it.
-            GUI.Label(new Rect(position.x + 2, position.y + 2, position.width, position.height), text, shadowStyle);
+            GUI.Label(new Rect(position.x + 2, position.y + 2, position.width, position.height), text, textStyle);
 
             // Draw main text
-            shadowStyle.normal.textColor = originalColor;
-            GUI.Label(position, text, shadowStyle);
+            textStyle.normal.textColor = originalColor;
+            GUI.Label(position, text, textStyle);
         }
 
         /// <summary>
